@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace DigitalOpus.MB.Core
+{
+	/// <summary>
+	/// No explicit values; stored numbers follow this order, so do not reorder these members.
+	/// </summary>
+	public enum MB2_PackingAlgorithmEnum
+	{
+		UnitysPackTextures,
+		MeshBakerTexturePacker,
+		MeshBakerTexturePacker_Fast,
+		MeshBakerTexturePacker_Horizontal,
+		MeshBakerTexturePacker_Vertical
+	}
+}
