@@ -79,6 +79,7 @@ public class FacebookManager : MonoBehaviour
 
     public void OnLogAppEvent(string eventName, float num = 0, Dictionary<string, object> parameters = null)
     {
+        FB.LogAppEvent(eventName, num, parameters);
     }
 
     void AuthCallback(ILoginResult result)
