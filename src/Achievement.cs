@@ -30,10 +30,14 @@ public struct Achievement
     public AchievedState achievedState;
 
     /// <summary>
-    /// Only the state array and status are set; the other fields keep their default values.
+    /// Keeps the title, award and enemy list, with one state per enemy and the status INPROGRESS.
     /// </summary>
     public void InitAchievement(string title,int awardType,int awardNum,int[] enemyIdList)
     {
+        this.title = title;
+        this.awardType = awardType;
+        this.awardNum = awardNum;
+        this.enemyIdList = enemyIdList;
         this.enemyState = new bool[enemyIdList.Length];
         this.achievedState = AchievedState.INPROGRESS;
         UnityEngine.Debug.LogError(this.enemyState[enemyIdList.Length-1]);

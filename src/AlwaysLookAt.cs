@@ -27,7 +27,7 @@ public class AlwaysLookAt : MonoBehaviour
             // 如果有設定鎖定X軸的話就鎖定
             if (lockXRotation)
             {
-                target.localRotation = Quaternion.Euler(0, target.localRotation.eulerAngles.y, target.localRotation.eulerAngles.z);
+                transform.localRotation = Quaternion.Euler(0, transform.localRotation.eulerAngles.y, transform.localRotation.eulerAngles.z);
             }
         }
     }

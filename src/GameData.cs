@@ -302,7 +302,7 @@ public class GameData : MonoBehaviour
         else
         {
             // Index 2 gives 6700, index 3 gives 6700 * 2.35 = 15745.
-            return 6700f * Mathf.Pow(gunPriceRatio, (float)(itemIndex - 1));
+            return 6700f * Mathf.Pow(gunPriceRatio, (float)(itemIndex - 2));
         }
     }
 

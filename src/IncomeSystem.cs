@@ -89,14 +89,14 @@ public class IncomeSystem : MonoBehaviour {
     }
     public bool RemoveCoin(float CoinToRemove)
     {
-        // The amount is added, not taken away, and the result is always true.
-        GameData.Instance.coins += CoinToRemove;
+        // The amount is taken away, and the result is always true.
+        GameData.Instance.coins -= CoinToRemove;
         UpdateIncome();
         return true;
     }
     public bool RemoveDiamond(int diamondToRemove)
     {
-        GameData.Instance.diamonds += diamondToRemove;
+        GameData.Instance.diamonds -= diamondToRemove;
         UpdateDiamond();
         return true;
     }

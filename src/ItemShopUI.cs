@@ -50,8 +50,8 @@ public class ItemShopUI : MonoBehaviour
     public void OnButtonClicked()
     {
         InventoryCheck();
-        // RemoveCoin always returns true here, so the purchase depends on the button's
-        // interactable state.
+        // RemoveCoin takes the price and always returns true, so the purchase depends on the
+        // button's interactable state.
         if (IncomeSystem.instance.RemoveCoin(itemPrice))
         {
             FacebookManager.Instance.OnLogAppEvent("点击购买枪支", 0f, null);

@@ -58,11 +58,12 @@ public class Slot : MonoBehaviour, IDropHandler
             //交换位置
             GameData.Instance.HaveItemDictionary[ItemDragHandler.itemBeingDragged.GetComponent<ItemDragHandler>().slotIndex] = Item.gameObject.GetComponent<ItemDragHandler>().level;
 
+            // The target item takes the dragged item's old slot index, and the dragged item takes
+            // this slot's.
+            Item.gameObject.GetComponent<ItemDragHandler>().slotIndex = ItemDragHandler.itemBeingDragged.GetComponent<ItemDragHandler>().slotIndex;
             ItemDragHandler.itemBeingDragged.GetComponent<ItemDragHandler>().slotIndex = slotIndex;
 
-            // The target item's slotIndex is not changed here, so this write uses its old index,
-            // which is the current slot.
-            GameData.Instance.HaveItemDictionary[Item.gameObject.GetComponent<ItemDragHandler>().slotIndex] =
+            GameData.Instance.HaveItemDictionary[slotIndex] =
                 ItemDragHandler.itemBeingDragged.GetComponent<ItemDragHandler>().level;
 
             Item.transform.SetParent(ItemDragHandler.itemBeingDragged.GetComponent<ItemDragHandler>().GetSlotParent());

@@ -128,10 +128,14 @@ public class UIManager : MonoBehaviour
         // example, 100 per 2 seconds with multiplier 2 shows "+100/s".
         incomePerSecond.text = string.Format("+{0}/s",ItemDatabase.instance.ConvertNumber((IncomeSystem.instance.GetTotalIncome()/ GameData.Instance.incomeFrequency) * GameData.Instance.turboMultiplier));
 
-        // Below 10 diamonds the turbo button is disabled; this class never enables it again.
+        // Below 10 diamonds the turbo button is disabled; at 10 or more it is enabled again.
         if (GameData.Instance.diamonds < 10)
         {
             BuyturboButton.interactable = false;
+        }
+        else
+        {
+            BuyturboButton.interactable = true;
         }
     }
 
@@ -220,12 +224,11 @@ public class UIManager : MonoBehaviour
 
     public void OnBuyButtonClicked()
     {
-        // The offered level is re-chosen before buying, so the row bought may differ from the one
-        // just displayed.
-        ItemPriceCheck();
-        // Relies on the panel child at index shownItemLevel being that level's row.
+        // Relies on the panel child at index shownItemLevel being that level's row. The level shown
+        // is bought, and the offer is chosen afresh for the next purchase.
         ItemShopUI tempUI = itemShopPanel.GetChild(shownItemLevel).GetComponent<ItemShopUI>();
         tempUI.OnButtonClicked();
+        ItemPriceCheck();
         if(GameData.Instance.isNoviceGuide == 1)
             NoviceGuide.Instance.SetStep();
 
@@ -255,6 +258,9 @@ public class UIManager : MonoBehaviour
         // Rounds up and is not capped at 59 minutes. For example, 61.2 seconds shows "01:02" and
         // 3600 shows "60:00".
         int currentTime = Mathf.CeilToInt(seconds);
+        // While turbo runs, its icon replaces the normal one.
+        turboIcon_normal.SetActive(false);
+        turboIcon_turbo.SetActive(true);
         turboTimer_UI.text = (currentTime / 60).ToString("00") + ":" + (currentTime % 60).ToString("00");
     }
 
