@@ -180,12 +180,16 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void EscapeQuitsAndWritesTheSave()
+    public void EscapeOrTheEndOfInputQuitsAndWritesTheSave()
     {
         Launch();
         Run("key Escape");
         Assert.True(Host.HasQuit);
         Assert.Contains("\"coins\":[\"float\",\"10050\"]", File.ReadAllText(prefsFile));
+        File.Delete(prefsFile);
+        System.Console.SetIn(new StringReader("wait 1\n"));
+        Assert.Equal(0, Host.Main(new[] { "--prefs", prefsFile, "--seed", "1" }));
+        Assert.Contains("\"isNoviceGuide\":[\"int\",\"1\"]", File.ReadAllText(prefsFile));
     }
 }
 
