@@ -144,6 +144,11 @@ public static class Host
             return;
         }
         MethodInfo method = Engine.FindMethod(target.GetType(), parts[1], argument == null ? 0 : 1);
+        if (method == null)
+        {
+            Console.WriteLine("No method " + call + (argument == null ? "()" : "(ARG)"));
+            return;
+        }
         object[] args = argument == null ? null : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
         Engine.Call(target, parts[1], args ?? new object[0]);
     }
