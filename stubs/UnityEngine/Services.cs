@@ -34,7 +34,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27, Space = 32 }
 
     /// <summary>What the host presses holds for one frame.</summary>
     public static class Input
@@ -155,7 +155,7 @@ namespace UnityEngine
                 if (enter >= 0 && enter <= exit && enter <= best)
                 {
                     best = enter;
-                    hitInfo = new RaycastHit { collider = box, point = ray.origin + ray.direction * enter, distance = enter };
+                    hitInfo = new RaycastHit { collider = box, point = ray.origin + ray.direction * enter };
                 }
             }
             return hitInfo.collider;
@@ -179,7 +179,6 @@ namespace UnityEngine
         internal bool visible;
         public bool enabled = true;
         public Material sharedMaterial;
-        public bool isVisible { get { return visible; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -214,9 +213,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class TextMesh : Component

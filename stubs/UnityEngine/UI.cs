@@ -66,16 +66,12 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     /// <summary>Persistent calls are those a scene wires in the inspector: a target, a method name and an
     /// optional argument.</summary>
     public class UnityEvent
     {
         readonly List<(Object target, string method, object argument)> calls = new List<(Object, string, object)>();
-        readonly List<UnityAction> listeners = new List<UnityAction>();
 
-        public void AddListener(UnityAction call) { listeners.Add(call); }
         public void AddPersistentListener(Object target, string method, object argument = null) { calls.Add((target, method, argument)); }
         public int GetPersistentEventCount() { return calls.Count; }
         public Object GetPersistentTarget(int index) { return calls[index].target; }
@@ -85,14 +81,12 @@ namespace UnityEngine.Events
         {
             foreach (var c in calls.ToArray())
                 if (c.target) Engine.Call(c.target, c.method, c.argument == null ? new object[0] : new[] { c.argument });
-            foreach (UnityAction l in listeners.ToArray()) l();
         }
 
         internal UnityEvent Clone(Func<object, object> remap)
         {
             UnityEvent copy = (UnityEvent)Activator.CreateInstance(GetType());
             foreach (var c in calls) copy.calls.Add(((Object)remap(c.target), c.method, c.argument));
-            copy.listeners.AddRange(listeners);
             return copy;
         }
     }
