@@ -64,11 +64,12 @@ namespace UnityEngine
         /// <summary>Every active object of the scene (or every object), in hierarchy order.</summary>
         public static IEnumerable<GameObject> Objects(bool includeInactive = false)
         {
+            // A child is reached only through an active parent, so its own flag decides.
             var stack = new Stack<Transform>(roots.AsEnumerable().Reverse());
             while (stack.Count > 0)
             {
                 Transform t = stack.Pop();
-                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+                if (!includeInactive && !t.gameObject.activeSelf) continue;
                 yield return t.gameObject;
                 for (int i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
             }
