@@ -107,9 +107,9 @@ public static class Host
     static void Drag(int from, string to)
     {
         GameObject item = MainScene.Slots.GetChild(from).GetComponent<Slot>().Item;
-        if (!item)
+        if (!item || !item.activeInHierarchy)
         {
-            Console.WriteLine("Slot " + from + " is empty");
+            Console.WriteLine("Slot " + from + (item ? " holds a gun not yet shown" : " is empty"));
             return;
         }
         Component target = to == "trash" ? MainScene.Trash : (Component)MainScene.Slots.GetChild(int.Parse(to)).GetComponent<Slot>();
