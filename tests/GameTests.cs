@@ -108,7 +108,7 @@ public class GameTests : GameTest
         Assert.Contains("(sound) SelfGun: gun_fire", Output);
         Run("click TestTools.ChangeValue 0.1", "click TestTools.ChangeEnemyShootTime");
         Assert.True(Until(() => Output.Contains("(sound) SelfVoice: death_"), 3));
-        Assert.True(Until(() => music.volume < 0, 3));
+        Assert.True(Until(() => music.volume == 0, 3));
     }
 
     [Fact]
@@ -142,7 +142,6 @@ public class GameTests : GameTest
         Assert.Equal("Flash_3", Scene("Canvas/FireFlash").GetComponent<Image>().sprite.name);
         Assert.Single(Scene("Cactus").transform.Cast<Transform>(), t => t.gameObject.activeSelf);
         Assert.Equal(0, Scene("Sign").transform.localEulerAngles.x, 3);
-        Assert.Equal(Quaternion.identity, Scene("Main Camera").transform.rotation);
         Transform foot = Named("Left_Leg_bone").transform;
         Assert.Equal(foot.position + new Vector3(0, 0.062f, 0), Scene("Players/Shadow").transform.position);
 

@@ -228,7 +228,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
+        float level = 1;
+        public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
         public void Play() { Debug.Log("(sound) " + name + " plays " + clip); }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { Debug.Log("(sound) " + name + ": " + clip); }
     }
