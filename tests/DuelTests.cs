@@ -24,6 +24,7 @@ public class DuelTests : GameTest
         Assert.Equal(Data.characterList.Find(c => c.obj.activeSelf).sprite, Scene("Canvas/BattleUI/EnemyHead").GetComponent<Image>().sprite);
         TapAt(25);
         string screen = Host.Show();
+        Assert.Contains("Canvas/BattleUI/PlayerHp: 100%", screen);
         Assert.Contains("Canvas/BattleUI/EnemyHp: 6.00%", screen);
         Assert.Contains("EnemyDamageText(Clone): 94", screen);
 
@@ -82,11 +83,18 @@ public class DuelTests : GameTest
         HoldEnemyFire();
         Run("click TestTools.ChangeValue 10", "click TestTools.ChangeStageLevel");
         StartDuel();
-        for (int i = 0; i < 6; i++) TapAt(25);
+        float hp = Enemy.GetCurrentHp();
+        TapAt(130);
+        Assert.Equal(hp, Enemy.GetCurrentHp());
+        Transform trail = Named("BulletRay(Clone)").transform;
+        Assert.NotEqual(Self.GetGun().transform.Find("Muzzle").position, trail.position);
+        for (int i = 0; i < 5; i++) TapAt(25);
         Assert.True(Until(() => Scene("Canvas/FailPanel").activeSelf, 2));
         Assert.True(Until(() => Self.GetCurrentHp() == 0, 5));
         Assert.True(Until(ResultsShown, 3));
         Assert.Contains("Canvas/Results/Level: LEVEL 10\nFail", Host.Show());
+        Assert.Contains("Canvas/Results/HitRate: HIT RATE: 83.33%", Host.Show());
+        Assert.True(!trail);
         Assert.Contains("[FB] event 失败获得奖励 = 0", Output);
         Assert.Equal(10, Data.currentStageLevel);
     }

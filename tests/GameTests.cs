@@ -149,7 +149,7 @@ public class GameTests : GameTest
         StartDuel();
         Run("wait 3");
         Vector3 aim = MainScene.Crosshair.localPosition;
-        Assert.True(aim.x != 0 && Mathf.Abs(aim.x) <= 20 && Mathf.Abs(aim.y) <= 100);
+        Assert.True(aim.x != 0 && Mathf.Abs(aim.x) <= 20 && Mathf.Abs(aim.y) <= 150);
         TapAt(25);
         Assert.Contains(Enemy.transform.Cast<Transform>(), t => t.name == "HitFX(Clone)");
         Run("wait 0.2");

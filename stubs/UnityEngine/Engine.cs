@@ -52,12 +52,15 @@ namespace UnityEngine
             foreach (Transform root in roots.ToArray()) Refresh(root.gameObject);
         }
 
-        /// <summary>A placeholder asset (a prefab or art): it is in no scene and never runs.</summary>
-        public static GameObject Asset(string name)
+        /// <summary>A placeholder asset (a prefab or art): it is in no scene and never runs. "Name/Child" gives
+        /// it an empty direct child of that name.</summary>
+        public static GameObject Asset(string path)
         {
-            GameObject g = new GameObject(name);
+            string[] names = path.Split('/');
+            GameObject g = new GameObject(names[0]);
             roots.Remove(g.transform);
             g.asset = true;
+            foreach (string child in names.Skip(1)) new GameObject(child).transform.SetParent(g.transform, false);
             return g;
         }
 
