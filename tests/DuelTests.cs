@@ -86,6 +86,7 @@ public class DuelTests : GameTest
         float hp = Enemy.GetCurrentHp();
         TapAt(130);
         Assert.Equal(hp, Enemy.GetCurrentHp());
+        Assert.False(Scene("Canvas/BattleUI/Bullets/Bullet6").activeSelf);
         Transform trail = Named("BulletRay(Clone)").transform;
         Assert.NotEqual(Self.GetGun().transform.Find("Muzzle").position, trail.position);
         for (int i = 0; i < 5; i++) TapAt(25);
