@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>The duel: stages of three enemies, hits by body part, losses, the cow, the way back.</summary>
 public class DuelTests : GameTest
 {
-    static bool ResultsShown() { return GameManager.instance.result_UI.activeSelf; }
-
-    static void HoldEnemyFire()
-    {
-        Run("click TestTools.ChangeValue 100", "click TestTools.ChangeEnemyShootTime");
-    }
-
     [Fact]
     public void WinningAgainstThreeEnemiesWithTheBossThirdPaysAndAdvancesTheStage()
     {

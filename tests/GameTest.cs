@@ -78,6 +78,13 @@ public abstract class GameTest : IDisposable
     protected static Player Enemy { get { return GameManager.instance.playerManager.GetPlayer(Player.PlayerType.ENEMY); } }
     protected static Player Self { get { return GameManager.instance.playerManager.GetPlayer(Player.PlayerType.SELF); } }
 
+    protected static bool ResultsShown() { return GameManager.instance.result_UI.activeSelf; }
+
+    protected static void HoldEnemyFire()
+    {
+        Run("click TestTools.ChangeValue 100", "click TestTools.ChangeEnemyShootTime");
+    }
+
     /// <summary>Starts a duel from the duel button and waits for the camera's event that opens fire.</summary>
     protected static void StartDuel()
     {

@@ -9,9 +9,9 @@ public class GameTests : GameTest
 {
     static void WinDuel()
     {
-        Run("click TestTools.ChangeValue 100", "click TestTools.ChangeEnemyShootTime");
+        HoldEnemyFire();
         StartDuel();
-        TapUntil(() => GameManager.instance.result_UI.activeSelf);
+        TapUntil(ResultsShown);
     }
 
     [Fact]
@@ -145,7 +145,7 @@ public class GameTests : GameTest
         Transform foot = Named("Left_Leg_bone").transform;
         Assert.Equal(foot.position + new Vector3(0, 0.062f, 0), Scene("Players/Shadow").transform.position);
 
-        Run("click TestTools.ChangeValue 100", "click TestTools.ChangeEnemyShootTime");
+        HoldEnemyFire();
         StartDuel();
         Run("wait 3");
         Vector3 aim = MainScene.Crosshair.localPosition;
