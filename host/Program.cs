@@ -90,8 +90,8 @@ public static class Host
                     Input.PressKey(Enum.Parse<KeyCode>(words[1]));
                     Engine.Frame();
                     break;
-                case "drag": Engine.Frame(() => Drag(int.Parse(words[1]), words[2])); break;
-                case "click": Engine.Frame(() => Click(words[1], words.Length > 2 ? words[2] : null)); break;
+                case "drag": Drag(int.Parse(words[1]), words[2]); break;
+                case "click": Click(words[1], words.Length > 2 ? words[2] : null); break;
                 case "show": Console.Write(Show()); break;
                 case "quit": Quit(); break;
                 default: Console.WriteLine("Commands: wait S, tap, key NAME, drag A B|trash, click Component.Method [ARG], show, quit"); break;
@@ -115,11 +115,14 @@ public static class Host
         Component target = to == "trash" ? MainScene.Trash : (Component)MainScene.Slots.GetChild(int.Parse(to)).GetComponent<Slot>();
         ItemDragHandler handler = item.GetComponent<ItemDragHandler>();
         PointerEventData pointer = new PointerEventData { position = target.transform.position };
-        Input.mousePosition = target.transform.position;
-        handler.OnBeginDrag(pointer);
-        handler.OnDrag(pointer);
-        ((IDropHandler)target).OnDrop(pointer);
-        handler.OnEndDrag(pointer);
+        Engine.Frame(() =>
+        {
+            Input.mousePosition = target.transform.position;
+            handler.OnBeginDrag(pointer);
+            handler.OnDrag(pointer);
+            ((IDropHandler)target).OnDrop(pointer);
+            handler.OnEndDrag(pointer);
+        });
     }
 
     /// <summary>What a UI button, toggle or value field does: a button that carries the call is clicked,
@@ -139,7 +142,7 @@ public static class Host
         Button button = Engine.Objects(true).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b && Carries(b, target, parts[1]));
         if (button)
         {
-            if (button.isActiveAndEnabled && button.interactable) button.OnPointerClick(new PointerEventData());
+            if (button.isActiveAndEnabled && button.interactable) Engine.Frame(() => button.OnPointerClick(new PointerEventData()));
             else Console.WriteLine(button.name + (button.isActiveAndEnabled ? " is not interactable" : " is not shown"));
             return;
         }
@@ -150,7 +153,7 @@ public static class Host
             return;
         }
         object[] args = argument == null ? null : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-        Engine.Call(target, parts[1], args ?? new object[0]);
+        Engine.Frame(() => Engine.Call(target, parts[1], args ?? new object[0]));
     }
 
     static bool Carries(Button button, UnityEngine.Object target, string method)
