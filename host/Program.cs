@@ -169,8 +169,7 @@ public static class Host
         var lines = new List<string>();
         foreach (GameObject g in Engine.Objects())
         {
-            string path = g.name;
-            for (Transform t = g.transform.parent; t; t = t.parent) path = t.name + "/" + path;
+            string path = PathOf(g);
             Text text = g.GetComponent<Text>();
             TextMesh mesh = g.GetComponent<TextMesh>();
             Button button = g.GetComponent<Button>();
@@ -179,5 +178,11 @@ public static class Host
             if (button) lines.Add(path + ": " + (button.interactable ? "interactable" : "not interactable"));
         }
         return string.Join(Environment.NewLine, lines) + Environment.NewLine;
+    }
+
+    /// <summary>The object's names from its root down, such as "Canvas/BattleUI/PlayerHp".</summary>
+    public static string PathOf(GameObject g)
+    {
+        return g.transform.parent ? PathOf(g.transform.parent.gameObject) + "/" + g.name : g.name;
     }
 }

@@ -61,17 +61,12 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Scene(string path)
     {
-        return Engine.Objects(true).First(g => PathOf(g) == path);
+        return Engine.Objects(true).First(g => Host.PathOf(g) == path);
     }
 
     protected static GameObject Named(string name)
     {
         return Engine.Objects(true).First(g => g.name == name);
-    }
-
-    protected static string PathOf(GameObject g)
-    {
-        return g.transform.parent ? PathOf(g.transform.parent.gameObject) + "/" + g.name : g.name;
     }
 
     protected static GameData Data { get { return GameData.Instance; } }
