@@ -88,6 +88,7 @@ public class DuelTests : GameTest
         Assert.True(Until(ResultsShown, 3));
         Assert.Contains("Canvas/Results/Level: LEVEL 10\nFail", Host.Show());
         Assert.Contains("Canvas/Results/HitRate: HIT RATE: 83.33%", Host.Show());
+        Assert.Contains("[FB] event 每局开枪次数 = 6", Output);
         Assert.Contains("[FB] event 每局未击中次数 = 1", Output);
         Assert.True(!trail);
         Assert.Contains("[FB] event 失败获得奖励 = 0", Output);
