@@ -89,13 +89,17 @@ public class IncomeSystem : MonoBehaviour {
     }
     public bool RemoveCoin(float CoinToRemove)
     {
-        // The amount is taken away, and the result is always true.
+        // The amount is taken away; with too few coins nothing is taken and the result is false.
+        if (GameData.Instance.coins < CoinToRemove)
+            return false;
         GameData.Instance.coins -= CoinToRemove;
         UpdateIncome();
         return true;
     }
     public bool RemoveDiamond(int diamondToRemove)
     {
+        if (GameData.Instance.diamonds < diamondToRemove)
+            return false;
         GameData.Instance.diamonds -= diamondToRemove;
         UpdateDiamond();
         return true;

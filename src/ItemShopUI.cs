@@ -50,8 +50,8 @@ public class ItemShopUI : MonoBehaviour
     public void OnButtonClicked()
     {
         InventoryCheck();
-        // RemoveCoin takes the price and always returns true, so the purchase depends on the
-        // button's interactable state.
+        // RemoveCoin takes the price and returns false when coins fall short, so nothing is bought
+        // then.
         if (IncomeSystem.instance.RemoveCoin(itemPrice))
         {
             FacebookManager.Instance.OnLogAppEvent("点击购买枪支", 0f, null);
