@@ -235,10 +235,10 @@ public class GameData : MonoBehaviour
                 Item item = new Item();
                 item.InitItem("Gun" + (i + 1), temp.icon, ItemIncome(i), ItemPrice(i), i + 1, ItemDamage(i));
 
-                if (itemBuyCountStr.Length > 0)
+                if (i < itemBuyCountStr.Length - 1)
                 {
-                    // The saved list ends in a comma, so Split gives one extra empty entry, but
-                    // only indexes up to Count-1 are read.
+                    // The saved list ends in a comma, so Split gives one extra empty entry; a level
+                    // past the saved ones starts at 0.
                     item.buyCount = int.Parse(itemBuyCountStr[i]);
                 }
                 else
