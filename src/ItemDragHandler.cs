@@ -50,7 +50,7 @@ public class ItemDragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 
         // A drop target that gave a new parent keeps the item; otherwise it goes back to where it
         // started.
-        if (transform.parent != startParent)
+        if (transform.parent == startParent || transform.parent.GetComponent<Slot>() == null)
         {
             transform.position = startPosition;
         }
