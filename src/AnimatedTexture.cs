@@ -22,17 +22,20 @@ public class AnimatedTexture : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        NextFrame();
-        InvokeRepeating("NextFrame", 1 / fps, 1 / fps);
+    }
+
+    void OnDisable()
+    {
+        CancelInvoke();
     }
 
     void NextFrame()
     {
         rendererMy.sharedMaterial.SetTexture("_MainTex", frames[frameIndex]);
         frameIndex = (frameIndex + 1) % frames.Length;
-        // Wrapping back to frame 0 disables the component after a single pass. Enabling it again
-        // restarts from frame 0 through OnEnable.
-        if (frameIndex == 0)
+        // With playOnce, wrapping back to frame 0 disables the component after a single pass.
+        // Enabling it again restarts from frame 0 through OnEnable.
+        if (playOnce && frameIndex == 0)
             enabled = false;
     }
 }

@@ -135,9 +135,13 @@ public class GameTests : GameTest
         AnimatedTexture animated = Scene("Billboard").GetComponent<AnimatedTexture>();
         Material material = Scene("Billboard").GetComponent<MeshRenderer>().sharedMaterial;
         string frame = material.GetTexture("_MainTex").name;
+        Assert.Equal("Smoke_1", frame);
         Run("wait 0.1");
         Assert.NotEqual(frame, material.GetTexture("_MainTex").name);
         Assert.True(Until(() => !animated.enabled, 1));
+        frame = material.GetTexture("_MainTex").name;
+        Run("wait 0.3");
+        Assert.Equal(frame, material.GetTexture("_MainTex").name);
         Run("click SpriteAnimation.PlayAnimation", "wait 0.5");
         Assert.Equal("Flash_3", Scene("Canvas/FireFlash").GetComponent<Image>().sprite.name);
         Assert.Single(Scene("Cactus").transform.Cast<Transform>(), t => t.gameObject.activeSelf);
