@@ -8,7 +8,6 @@ public class ImageHover : MonoBehaviour {
 
     [SerializeField]
     Image image;
-    [SerializeField]
 	void Start () {
 		
 	}

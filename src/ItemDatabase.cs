@@ -22,7 +22,7 @@ public class ItemDatabase : MonoBehaviour {
     [SerializeField]
     private Transform inventoryItemPanel;
 
-    private Dictionary<int, int> itemBuyCount;
+    private Dictionary<int, int> itemBuyCount = new Dictionary<int, int>();
     public static float gunBuyIncreaseRatio = 1.12f;
     private int slotCount;
     public List<GameObject> currentItems =new List<GameObject>();
@@ -113,7 +113,8 @@ public class ItemDatabase : MonoBehaviour {
 
     public void ItemBought(int itemLevel)
     {
-        itemBuyCount[itemLevel]++;
+        itemBuyCount.TryGetValue(itemLevel, out int count);
+        itemBuyCount[itemLevel] = count + 1;
     }
 
     /// <summary>

@@ -52,8 +52,7 @@ public class UIManager : MonoBehaviour
     private int shownItemLevel;
 
     /// <summary>
-    /// A duplicate removes only this component, not its GameObject. DontDestroyOnLoad runs in both
-    /// branches.
+    /// A duplicate removes its whole GameObject. DontDestroyOnLoad runs in both branches.
     /// </summary>
     private void Awake()
     {
@@ -63,7 +62,7 @@ public class UIManager : MonoBehaviour
         }
         else if (instance != null && instance != this)
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
         DontDestroyOnLoad(this);
     }
