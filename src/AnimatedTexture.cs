@@ -19,11 +19,6 @@ public class AnimatedTexture : MonoBehaviour
         InvokeRepeating("NextFrame", 1 / fps, 1 / fps);
     }
 
-    // Use this for initialization
-    void Start()
-    {
-    }
-
     void OnDisable()
     {
         CancelInvoke();
