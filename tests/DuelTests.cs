@@ -36,8 +36,13 @@ public class DuelTests : GameTest
     public void EnemyHpGrowsWithTheStage()
     {
         Launch();
-        Run("click TestTools.ChangeValue 3", "click TestTools.ChangeStageLevel", "click GameManager.GameStart");
+        HoldEnemyFire();
+        Run("click TestTools.ChangeValue 3", "click TestTools.ChangeStageLevel");
+        StartDuel();
         Assert.Equal(200, Enemy.GetMaxHp());
+        TapUntil(() => GameManager.instance.currentStageEnemyIndex == 1);
+        Assert.True(Until(() => GameManager.instance.isGameStarted, 3));
+        Assert.Equal(200, Enemy.GetCurrentHp());
         Run("click TestTools.ChangeValue 10", "click TestTools.ChangeStageLevel");
         GameManager.instance.GameStart();
         Assert.Equal(600, Enemy.GetMaxHp());
