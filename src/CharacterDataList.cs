@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// GameData pairs each entry by index with a character under characterTransform.
+/// 主角列表数据. GameData pairs each entry by index with a character under characterTransform.
 /// </summary>
 [CreateAssetMenu(fileName = "Characters", menuName = "Inventory/CharacterList")]
-/// <summary>
-/// 主角列表数据
-/// </summary>
 public class CharacterDataList : ScriptableObject
 {
     public List<CharacterData> characterDataList = new List<CharacterData>();
