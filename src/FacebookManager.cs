@@ -14,10 +14,9 @@ public class FacebookManager : MonoBehaviour
     /// </summary>
     public FacebookManager()
     {
-        List<string> value = new List<string>();
-        value.Add("public_profile");
-        value.Add("email");
-        perms = value;
+        perms = new List<string>();
+        perms.Add("public_profile");
+        perms.Add("email");
     }
 
     public static FacebookManager Instance

@@ -34,8 +34,6 @@ public class Fog_control : MonoBehaviour
         // Fog is switched on by every call, whatever the preset.
         RenderSettings.fog = true;
 
-        var component2 = camera.GetComponent<Camera>();
-
         
             if (TypeNum == 0)
 		{
