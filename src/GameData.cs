@@ -258,7 +258,7 @@ public class GameData : MonoBehaviour
             secondsDifference = 7200;
         }
 
-        float numberOfCollectedLoot = (float)secondsDifference / incomeFrequency;
+        float numberOfCollectedLoot = secondsDifference / incomeFrequency;
 
         // During the tutorial the saved slots are ignored and slot 0 gets a level 1 gun.
         if (isNoviceGuide == 1)
@@ -286,7 +286,7 @@ public class GameData : MonoBehaviour
     private float ItemIncome(int itemIndex)
     {
         // Income doubles each level: index 0 gives 25, index 3 gives 200.
-        return Mathf.Pow(2, (float)itemIndex) * 25f;
+        return Mathf.Pow(2, itemIndex) * 25f;
     }
 
     private float ItemPrice(int itemIndex)
@@ -302,14 +302,14 @@ public class GameData : MonoBehaviour
         else
         {
             // Index 2 gives 6700, index 3 gives 6700 * 2.35 = 15745.
-            return 6700f * Mathf.Pow(gunPriceRatio, (float)(itemIndex - 2));
+            return 6700f * Mathf.Pow(gunPriceRatio, itemIndex - 2);
         }
     }
 
     private float ItemDamage(int itemIndex)
     {
         // Index 0 gives 2² + 90 = 94; index 2 gives 6² + 90 = 126.
-        return Mathf.Pow((float)((itemIndex + 1) * 2), 2f) + 90f;
+        return Mathf.Pow((itemIndex + 1) * 2, 2f) + 90f;
     }
 
     private long ConvertDateTimeToLong(DateTime time)
