@@ -55,7 +55,7 @@ public class ItemShopUI : MonoBehaviour
         if (IncomeSystem.instance.RemoveCoin(itemPrice))
         {
             FacebookManager.Instance.OnLogAppEvent("点击购买枪支", 0f, null);
-            FacebookManager.Instance.OnLogAppEvent("当前金币增速", IncomeSystem.instance.GetTotalIncome() / 5f, null);
+            FacebookManager.Instance.OnLogAppEvent("当前金币增速", IncomeSystem.instance.GetTotalIncome() / GameData.Instance.incomeFrequency, null);
             FacebookManager.Instance.OnLogAppEvent("商店中购买枪支等级", itemLevel, null);
             Dictionary<string, object> key_valuePairs = new Dictionary<string, object>();
             

@@ -303,7 +303,7 @@ public class UIManager : MonoBehaviour
 
     /// <summary>
     /// Adds one row for each level from 1 to the highest. ItemDataDictionary must hold every one of
-    /// those keys. Each row grows the panel by 240, which is 230 plus 10.
+    /// those keys. Each row grows the panel by 230 plus the layout's spacing.
     /// </summary>
     void SetItemShop()
     {
@@ -315,7 +315,7 @@ public class UIManager : MonoBehaviour
             shopUI.SetActive(true);
             Item tempItem = GameData.Instance.ItemDataDictionary[i];
             shopUI.GetComponent<ItemShopUI>().SetItemInShop(tempItem.icon, i, tempItem.name, tempItem.price);
-            rect.sizeDelta = new Vector2(rect.sizeDelta.x, rect.sizeDelta.y + 230 + 10);
+            rect.sizeDelta = new Vector2(rect.sizeDelta.x, rect.sizeDelta.y + 230 + space);
         }
 
         // Sets the panel's y to minus half its final height.
