@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour
         Myself.Play("shooting");
         shooting_FX.GetComponent<ParticleSystem>().Play();
         AudioManager.instance.SelfGunFire();
-        Transform PlayerGameobject = Myself.gameObject.GetComponent<Player>().GetGun().transform;
+        Transform gunTransform = Myself.gameObject.GetComponent<Player>().GetGun().transform;
         
         RaycastHit hit;
         // Ray normalises its direction, so the factor of 100 does not set the range; the
@@ -224,7 +224,7 @@ public class GameManager : MonoBehaviour
 
             // foreach over a Transform visits direct children only, so a "Muzzle" nested deeper is
             // not found. Each direct match gets its own trail.
-            foreach (Transform childGameobject in PlayerGameobject)
+            foreach (Transform childGameobject in gunTransform)
             {
                 if(childGameobject.name == "Muzzle")
                 {
@@ -236,7 +236,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            foreach (Transform childGameobject in PlayerGameobject)
+            foreach (Transform childGameobject in gunTransform)
             {
                 if (childGameobject.name == "Muzzle")
                 {
