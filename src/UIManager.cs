@@ -145,21 +145,21 @@ public class UIManager : MonoBehaviour
     /// </summary>
     void ItemPriceCheck()
     {
-        int tempMin = GameData.Instance.currentGunLevel -4;
-        int tempMax = GameData.Instance.currentGunLevel - 8;
+        int highLevel = GameData.Instance.currentGunLevel -4;
+        int lowLevel = GameData.Instance.currentGunLevel - 8;
 
-        if (tempMin < 1)
+        if (highLevel < 1)
         {
-            tempMin = 1;
+            highLevel = 1;
         }
-        if ( tempMax < 1)
+        if ( lowLevel < 1)
         {
-            tempMax = 1;
+            lowLevel = 1;
         }
 
         int i;
-        for (i = tempMin; i > tempMax; i--) {
-            // i stays above tempMax, which is at least 1, so i-1 is never below 1.
+        for (i = highLevel; i > lowLevel; i--) {
+            // i stays above lowLevel, which is at least 1, so i-1 is never below 1.
             if(ItemDatabase.instance.CalculateItemPrice(i) < ItemDatabase.instance.CalculateItemPrice(i-1) * 2)
             {
                 shownItemLevel = i;
@@ -168,9 +168,9 @@ public class UIManager : MonoBehaviour
             }
         }
 
-        // i equals tempMax only when no level matched or the loop never ran. At gun level 5 or
+        // i equals lowLevel only when no level matched or the loop never ran. At gun level 5 or
         // lower both bounds are 1, so level 1 is always offered.
-        if (i == tempMax)
+        if (i == lowLevel)
         {
             ChooseRandomItem(GameData.Instance.currentGunLevel - 8, GameData.Instance.currentGunLevel - 4);
         }
