@@ -342,7 +342,7 @@ public class GameData : MonoBehaviour
         PlayerPrefs.SetInt("offTime", (int)ConvertDateTimeToLong(DateTime.Now));
         PlayerPrefs.SetFloat("turboTimer", Instance.turboTimer);
 
-        string itemLevelListStr = string.Empty;
+        string buyCountListStr = string.Empty;
         string posListStr = string.Empty;
         string levelListStr = string.Empty;
 
@@ -350,19 +350,19 @@ public class GameData : MonoBehaviour
         {
             // Values are written in dictionary order, one entry per level, each followed by a
             // comma.
-            itemLevelListStr += item.buyCount.ToString() + ',';
+            buyCountListStr += item.buyCount.ToString() + ',';
         }
-        if (itemLevelListStr != string.Empty)
+        if (buyCountListStr != string.Empty)
         {
-            PlayerPrefs.SetString("itemBuyCountStr", itemLevelListStr);
+            PlayerPrefs.SetString("itemBuyCountStr", buyCountListStr);
         }
 
         // Slots and levels are written in the same order, so their positions match when they are
         // loaded again.
-        foreach (var item in Instance.HaveItemDictionary.Keys)
+        foreach (var pos in Instance.HaveItemDictionary.Keys)
         {
-            posListStr += item.ToString() + ',';
-            levelListStr += Instance.HaveItemDictionary[item].ToString() + ',';
+            posListStr += pos.ToString() + ',';
+            levelListStr += Instance.HaveItemDictionary[pos].ToString() + ',';
         }
 
         PlayerPrefs.SetString("haveItemPosStr", posListStr);

@@ -151,11 +151,11 @@ public class IncomeSystem : MonoBehaviour {
     public float GetTotalIncome()
     {
         // Sum of the income of one tick from every owned gun, ignoring turbo.
-        float rnt = 0f;
-        foreach (var item in GameData.Instance.HaveItemDictionary.Values)
+        float totalIncome = 0f;
+        foreach (var itemLevel in GameData.Instance.HaveItemDictionary.Values)
         {
-            rnt += GameData.Instance.GetItem(item).income;
+            totalIncome += GameData.Instance.GetItem(itemLevel).income;
         }
-        return rnt;
+        return totalIncome;
     }
 }
