@@ -1,12 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Assets go in a Resources/Database folder so GameData can load them.
+/// 道具物种类(图标,模型,金钱,等级(排序))数据. Assets go in a Resources/Database folder so GameData can load them.
 /// </summary>
 [CreateAssetMenu(fileName = "Gun", menuName = "Inventory/Item")]
-/// <summary>
-/// 道具物种类(图标,模型,金钱,等级(排序))数据
-/// </summary>
 public class InventoryItem : ScriptableObject
 {
 
